@@ -1,0 +1,11 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class ChooseCarCamera : MonoBehaviour {
+	
+	void Start () {
+	}
+	
+	void Update () {
+	}
+}

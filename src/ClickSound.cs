@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ClickSound : MonoBehaviour {
+	
+	public void ButtonClickSound(){
+		GetComponent<AudioSource>().Play();
+	}
+	
+}
