@@ -1,0 +1,37 @@
+// The tests' start: a fresh game through example/'s scenes, as the player starts it.
+using Soomla.Store;
+using UnityEngine;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+static class Game
+{
+	// A fresh start: no scene, nothing saved, and the game's statics as a new process has them.
+	public static void Reset()
+	{
+		Host.Reset();
+		Scenes.Register();
+		CarShowAnim.currentCarIndex = CurrentPlay.selectedCar = CurrentPlay.selectedMap = 0;
+		AudioManager.mute = false;
+		SoomlaStore.Initialized = SoomlaStore.marketPays = false;
+		StoreEvents.OnMarketPurchase = null;
+		StoreEvents.OnSoomlaStoreInitialized = null;
+	}
+
+	public static void Load(string scene)
+	{
+		Application.LoadLevel(scene);
+		Program.Settle();
+	}
+
+	// From StartingScene on to CarSelectionScene, then to the given scene.
+	public static void Start(string scene = null)
+	{
+		Reset();
+		Load("StartingScene");
+		if (scene != null)
+			Load(scene);
+	}
+
+	public static T Find<T>() where T : Object { return Object.FindObjectOfType<T>(); }
+}
