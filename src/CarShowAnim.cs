@@ -474,7 +474,7 @@ public class CarShowAnim : MonoBehaviour {
 	}
 
 	public void PlaySingleplayerButton(){
-
+		LoadLevel (CurrentPlay.selectedMap);		//Goes on to the LevelSelectionScene as LoadLevel does
 	}
 
 	public void IgnoreInvitaionButton(){					//To Ignore Invitation
