@@ -16,6 +16,6 @@ public class CameraControl_2 : MonoBehaviour {
     {
         target = CurrentPlay.currentCarTransform;
         Vector3 newPos = new Vector3(target.position.x, 1, target.position.z);
-        this.transform.Translate(newPos);
+        this.transform.position = newPos;
     }
 }
