@@ -20,6 +20,7 @@ public class MultiplayerLoading : MonoBehaviour {
 		AdMobManager.HideBanner ();
 		joiningCanvas.SetActive (true);
 		failedCanvas.SetActive (false);
+		StartCoroutine ("Timedout");
 	}
 
 	public void CancelButton(){
