@@ -13,6 +13,9 @@ static class Game
 		Scenes.Register();
 		CarShowAnim.currentCarIndex = CurrentPlay.selectedCar = CurrentPlay.selectedMap = 0;
 		AudioManager.mute = false;
+		GameSave.lockAds = 0;
+		AdMobManager.bannerView = null;
+		AdMobManager.interstitialAd = null;
 		SoomlaStore.Initialized = SoomlaStore.marketPays = false;
 		StoreEvents.OnMarketPurchase = null;
 		StoreEvents.OnSoomlaStoreInitialized = null;
