@@ -14,6 +14,8 @@ static class Game
 		CarShowAnim.currentCarIndex = CurrentPlay.selectedCar = CurrentPlay.selectedMap = 0;
 		AudioManager.mute = false;
 		GameSave.lockAds = 0;
+		GlobalInput.go = GlobalInput.steering = 0;
+		GlobalInput.handBrake = false;
 		AdMobManager.bannerView = null;
 		AdMobManager.interstitialAd = null;
 		SoomlaStore.Initialized = SoomlaStore.marketPays = false;
@@ -37,4 +39,10 @@ static class Game
 	}
 
 	public static T Find<T>() where T : Object { return Object.FindObjectOfType<T>(); }
+}
+
+// Every test fails if the game logged an error or an exception in a frame.
+public abstract class GameTest : System.IDisposable
+{
+	public void Dispose() { Xunit.Assert.Empty(Host.errors); }
 }

@@ -6,7 +6,7 @@ using UnityEngine.Advertisements;
 using UnityEngine.UI;
 using Xunit;
 
-public class MenuTests
+public class MenuTests : GameTest
 {
 	static float Bar(CarShowAnim shop, int i) { return shop.bars[i].GetComponent<Slider>().value; }
 
@@ -189,7 +189,6 @@ public class MenuTests
 
 		shop.StoreBuyButton("coins_unknown");
 		Assert.Equal(550100, GameSave.totalGold);
-		Assert.Empty(Host.errors);
 	}
 
 	[Fact]

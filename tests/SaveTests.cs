@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-public class SaveTests
+public class SaveTests : GameTest
 {
 	[Fact]
 	public void StartReadsSavedProgressWithItsFloors()
