@@ -315,6 +315,7 @@ public static class Scenes
 	static GameEngine Engine(Slider fuel, GameObject health, GameObject[] cameras)
 	{
 		GameEngine engine = Add<GameEngine>("GameEngine");
+		engine.transform.position = new Vector3(0, 0.5f, -10);
 		engine.cars = carPrefabs;
 		engine.feulBar = fuel;
 		engine.healthBar = health;
