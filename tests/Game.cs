@@ -39,6 +39,9 @@ static class Game
 	}
 
 	public static T Find<T>() where T : Object { return Object.FindObjectOfType<T>(); }
+
+	// The collider of the car that the player drives.
+	public static Collider Hull() { return GameObject.Find("CarCollider").GetComponent<Collider>(); }
 }
 
 // Every test fails if the game logged an error or an exception in a frame.

@@ -35,8 +35,6 @@ public class OnlineTests : GameTest
 		return Game.Find<GoogleRealTime>();
 	}
 
-	static Collider Hull() { return GameObject.Find("CarCollider").GetComponent<Collider>(); }
-
 	static string Row(int i) { return GoogleRealTime.playerNamesTextArr[i].text + " " + GoogleRealTime.playerScoresTextArr[i].text; }
 
 	[Fact]
@@ -169,7 +167,7 @@ public class OnlineTests : GameTest
 		Assert.Equal((sent + 1, 35, 'U', 1f), (Server.sent.Count, controls.Length, BitConverter.ToChar(controls, 0), BitConverter.ToSingle(controls, 2)));
 
 		DriftConeTrigger cone = GoogleRealTime.driftCone.GetComponent<DriftConeTrigger>();
-		cone.OnTriggerEnter(Hull());
+		cone.OnTriggerEnter(Game.Hull());
 		byte[] scored = Server.sent.Last();
 		int newPos = BitConverter.ToInt32(scored, 6);
 		Assert.Equal(('S', 1), (BitConverter.ToChar(scored, 0), BitConverter.ToInt32(scored, 2)));
@@ -192,7 +190,7 @@ public class OnlineTests : GameTest
 		Assert.Equal(match.m_driftCone.GetComponent<DriftConeTrigger>().conePoints[2].position, match.m_driftCone.transform.position);
 		Assert.Equal("Opponent 1 10/10", Row(0));
 		GoogleRealTime.score = 9;
-		GoogleRealTime.driftCone.GetComponent<DriftConeTrigger>().OnTriggerEnter(Hull());
+		GoogleRealTime.driftCone.GetComponent<DriftConeTrigger>().OnTriggerEnter(Game.Hull());
 		Assert.Equal(("YOU WIN!", "YouWon the match"), (match.gameOverMsg.text, match.winnerName.text));
 		Assert.True(match.gameOverCanvas.activeSelf && !match.playerCanvas.activeSelf);
 		Assert.Equal(('F', 10), (BitConverter.ToChar(Server.sent.Last(), 0), BitConverter.ToInt32(Server.sent.Last(), 2)));
@@ -267,7 +265,7 @@ public class OnlineTests : GameTest
 		NewCarEngine car = CurrentPlay.currentCarTransform.GetComponent<NewCarEngine>();
 		car.fuel = 0.1f;
 		OnlineFuelTank tank = GoogleRealTime.gasTanks[1].GetComponent<OnlineFuelTank>();
-		tank.OnTriggerEnter(Hull());
+		tank.OnTriggerEnter(Game.Hull());
 		byte[] used = Server.sent.Last();
 		int newPos = BitConverter.ToInt32(used, 6);
 		Assert.Equal((car.fuelCapacity, 1, 'G', 1), (car.fuel, CurrentPlay.gasTanks, BitConverter.ToChar(used, 0), BitConverter.ToInt32(used, 2)));

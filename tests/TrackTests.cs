@@ -21,8 +21,6 @@ public class TrackTests : GameTest
 
 	static WheelCollider[] Wheels(NewCarEngine e) { return new[] { e.wheelColFL, e.wheelColFR, e.wheelColRL, e.wheelColRR }; }
 
-	static Collider Hull() { return GameObject.Find("CarCollider").GetComponent<Collider>(); }
-
 	static float Round(float v) { return (float)System.Math.Round(v, 2); }
 
 	static int Sounds() { return Object.FindObjectsOfType<AudioSource>().Count(a => a.name == "Sound(Clone)"); }
@@ -165,13 +163,13 @@ public class TrackTests : GameTest
 		Assert.Equal(3, system.transform.childCount);
 		CoinsGroup group = system.transform.Cast<Transform>().First().GetComponent<CoinsGroup>();
 		Assert.Equal(system.groupPoints[0].position, group.transform.position);
-		group.coins[0].SendMessage("OnTriggerEnter", Hull());
+		group.coins[0].SendMessage("OnTriggerEnter", Game.Hull());
 		Assert.Equal((10, "10"), (CurrentPlay.coins, GameObject.Find("CoinsCount").GetComponent<Text>().text));
 		Assert.False(group.coins[0].activeSelf);
-		group.coins[1].SendMessage("OnTriggerEnter", Hull());
+		group.coins[1].SendMessage("OnTriggerEnter", Game.Hull());
 		Scenes.Run(10.1f);
 		Assert.True(group != null);
-		group.coins[2].SendMessage("OnTriggerEnter", Hull());
+		group.coins[2].SendMessage("OnTriggerEnter", Game.Hull());
 		Scenes.Run(9.9f);
 		Assert.True(group != null);
 		Scenes.Run(0.2f);
@@ -186,7 +184,7 @@ public class TrackTests : GameTest
 	public void AHardHitCostsHealthOnceInThreeSecondsAndEndsTheGameBelowZero()
 	{
 		NewCarEngine car = Drive(0);
-		Collision hit = new Collision { contacts = new[] { new ContactPoint { thisCollider = Hull() } }, impactForceSum = new Vector3(0, 0, 50), relativeVelocity = new Vector3(0, 0, 25) };
+		Collision hit = new Collision { contacts = new[] { new ContactPoint { thisCollider = Game.Hull() } }, impactForceSum = new Vector3(0, 0, 50), relativeVelocity = new Vector3(0, 0, 25) };
 		StatusBar bar = car.GetComponent<DamageSystem>().healthBar.GetComponent<StatusBar>();
 		Scenes.Run(3.1f);
 		car.SendMessage("OnCollisionEnter", hit);
@@ -207,7 +205,7 @@ public class TrackTests : GameTest
 	public void CrashSoundsAndSparksGoBySpeedAndOnlyForTheHull()
 	{
 		NewCarEngine car = Drive(0);
-		ContactPoint hull = new ContactPoint { thisCollider = Hull(), point = new Vector3(1, 2, 3) };
+		ContactPoint hull = new ContactPoint { thisCollider = Game.Hull(), point = new Vector3(1, 2, 3) };
 		Scenes.Run(3.1f);
 		car.SendMessage("OnCollisionEnter", new Collision { contacts = new[] { hull }, impactForceSum = new Vector3(0, 5, 0), relativeVelocity = new Vector3(10, 0, 0) });
 		Assert.Equal((1, 2f), (Sounds(), car.GetComponent<DamageSystem>().healthBar.GetComponent<StatusBar>().healthValue));
