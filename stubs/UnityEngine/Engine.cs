@@ -52,9 +52,7 @@ namespace UnityEngine
 		// Back to a fresh start: every scene object gone, time, input and PlayerPrefs cleared.
 		public static void Reset()
 		{
-			foreach (GameObject go in Engine.objects.ToArray())
-				if ((object)go.transform.parent == null && !go.prefab)
-					Engine.Kill(go);
+			Engine.Unload(false);
 			Engine.Clear();
 			Time.frameCount = 0;
 			Time.time = Time.timeSinceLevelLoad = Time.deltaTime = Time.smoothDeltaTime = 0;
@@ -274,6 +272,14 @@ namespace UnityEngine
 			objects.Remove(go);
 		}
 
+		// Every scene object goes, but prefabs, and if asked those kept by DontDestroyOnLoad.
+		internal static void Unload(bool keepKept)
+		{
+			foreach (GameObject go in objects.ToArray())
+				if ((object)go.transform.parent == null && !go.prefab && !(keepKept && go.kept))
+					Kill(go);
+		}
+
 		internal static AsyncOperation RequestLoad(string name)
 		{
 			AsyncOperation op = new AsyncOperation();
@@ -292,9 +298,7 @@ namespace UnityEngine
 		{
 			string name = pendingLevel;
 			pendingLevel = null;
-			foreach (GameObject go in objects.ToArray())
-				if ((object)go.transform.parent == null && !go.prefab && !go.kept)
-					Kill(go);
+			Unload(true);
 			routines.RemoveAll(r => r.owner.destroyed);
 			Application.loadedLevelName = name;
 			Time.timeSinceLevelLoad = 0;
