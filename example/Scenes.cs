@@ -136,6 +136,7 @@ public static class Scenes
 			engine.gears[g].AddKey(3000, 300);
 			engine.gears[g].AddKey(7000, 100);
 		}
+		engine.inverseInput = online;
 		if (online)
 			return car;
 		engine.shiftSpeeds = new int[] { 20, 40, 60, 80, 120 };

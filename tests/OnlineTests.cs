@@ -251,11 +251,14 @@ public class OnlineTests : GameTest
 		Host.Frame(Scenes.frame);
 		Assert.Equal(30.3f, peer.transform.position.x, 3);
 
-		Assert.True(peer.drivenGear != 0);
+		Assert.True(peer.wheelColFL.motorTorque > 0);
 		Assert.Equal((peer.drivenGear / 2, 0f), (peer.wheelColFL.motorTorque, peer.wheelColRL.motorTorque));
 		Assert.Equal((0f, 30000f), (peer.wheelColFL.brakeTorque, peer.wheelColRR.brakeTorque));
 		Scenes.Run(1);
 		Assert.Equal(45, peer.wheelColFL.transform.localRotation.eulerAngles.y, 0);
+		Server.DeliverMessage("p1", Message('U', -1f, 1f, true, 33f, 0f, 0f, 0f, 90f, 0f, 0f));
+		Host.Frame(Scenes.frame);
+		Assert.True(peer.wheelColFL.motorTorque < 0);
 	}
 
 	[Fact]
