@@ -7,7 +7,9 @@ public class DriftConeTrigger : MonoBehaviour {
 
 	int lastPos;
 
-	public void OnTriggerEnter(Collider col){	//a car hit the cone: score and move the cone to another point
+	public void OnTriggerEnter(Collider col){	//the player's own car hit the cone: score and move the cone to another point
+		if (col.gameObject.GetComponentInParent<NewCarEngine> () == null)	//a peer's car: its own device scores it
+			return;
 		int nextPos;
 		do {
 			nextPos = Random.Range (0, conePoints.Length);

@@ -167,6 +167,9 @@ public class OnlineTests : GameTest
 		Assert.Equal((sent + 1, 35, 'U', 1f), (Server.sent.Count, controls.Length, BitConverter.ToChar(controls, 0), BitConverter.ToSingle(controls, 2)));
 
 		DriftConeTrigger cone = GoogleRealTime.driftCone.GetComponent<DriftConeTrigger>();
+		Vector3 at = cone.transform.position;
+		cone.OnTriggerEnter(peer.GetComponent<OnlineCarEngine>().wheelColFL);
+		Assert.Equal((sent + 1, at, "You 0/10"), (Server.sent.Count, cone.transform.position, Row(0)));
 		cone.OnTriggerEnter(Game.Hull());
 		byte[] scored = Server.sent.Last();
 		int newPos = BitConverter.ToInt32(scored, 6);
