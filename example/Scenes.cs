@@ -334,11 +334,14 @@ public static class Scenes
 		Engine(fuel, health, Cameras());
 	}
 
-	// The car stands in the scene, and its cameras have it as their target.
+	// The car stands in the scene with its speed readout, and its cameras have it as their target.
 	public static void World02()
 	{
-		Track(out Slider fuel, out GameObject health);
+		Transform play = Track(out Slider fuel, out GameObject health).transform;
 		GameObject car = (GameObject)Object.Instantiate(carPrefabs[0], new Vector3(0, 0, 5), Quaternion.identity);
+		CarGui gui = car.AddComponent<CarGui>();
+		gui.speedMeter = Label("Speed", play);
+		gui.gearMeter = Label("Gear", play);
 		car.GetComponent<NewCarEngine>().fuelBar = fuel;
 		car.GetComponent<DamageSystem>().healthBar = health;
 		LookAt look = Add<LookAt>("Camera");

@@ -17,7 +17,7 @@ public class CarGui : MonoBehaviour {
 	void Update () 
     {
         // Converts m/s to km/h and truncates: 10 m/s shows 36.
-        speed = (int)(rigidbody.velocity.magnitude/1000*60*60);
+        speed = (int)(rigidbody.velocity.magnitude*60*60/1000);
         speedMeter.text = speed.ToString() + "  Km/h";
         gearMeter.text = CarState.speed.ToString();
 	}

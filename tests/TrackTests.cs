@@ -125,15 +125,15 @@ public class TrackTests : GameTest
 	[Fact]
 	public void SpeedReadoutShowsKmhAndTheGear()
 	{
-		Game.Reset();
-		GameObject car = Scenes.Make("Car");
-		car.AddComponent<Rigidbody>().velocity = new Vector3(10.1f, 0, 0);
-		CarGui gui = car.AddComponent<CarGui>();
-		gui.speedMeter = Scenes.Add<Text>("Speed");
-		gui.gearMeter = Scenes.Add<Text>("Gear");
-		CarState.speed = 3;
+		Game.Start("LevelSelectionScene");
+		LevelSelectionSystem levels = Game.Find<LevelSelectionSystem>();
+		levels.NextMapButton();
+		levels.PlayButton();
+		Program.Settle();
+		CarGui gui = Game.Find<CarGui>();
+		gui.rigidbody.velocity = new Vector3(10, 0, 0);
 		Host.Frame(Scenes.frame);
-		Assert.Equal(("36  Km/h", "3"), (gui.speedMeter.text, gui.gearMeter.text));
+		Assert.Equal(("36  Km/h", "2"), (gui.speedMeter.text, gui.gearMeter.text));
 	}
 
 	[Fact]
