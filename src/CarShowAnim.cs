@@ -74,10 +74,10 @@ public class CarShowAnim : MonoBehaviour {
 		//SOOMLA sHIT ***********************************************************************************
 
 		//To initialize the Store ***********************************************************************
+		StoreEvents.OnMarketPurchase += OnMarketPurchaseListener;				// Execute this Function When a Purchase is Successful
+
 		if(!SoomlaStore.Initialized){
 			StoreEvents.OnSoomlaStoreInitialized += OnSoolmaStoreInitializedListener;		//Execute this Function After Store is Initialized
-
-			StoreEvents.OnMarketPurchase += OnMarketPurchaseListener;				// Execute this Function When a Purchase is Successful
 
 			SoomlaStore.Initialize(new StoreItems());
 		}
@@ -506,6 +506,10 @@ public class CarShowAnim : MonoBehaviour {
 
 
 	//SOOMLA stuff*******************************************************************************************
+	void OnDestroy(){
+		StoreEvents.OnMarketPurchase -= OnMarketPurchaseListener;		//the next CarShowAnim on screen takes the purchases
+	}
+
 	public void OnSoolmaStoreInitializedListener (){
 		Debug.Log ("SOOLMA store is initialized");
 	}

@@ -179,6 +179,11 @@ public class MenuTests : GameTest
 		shop.StoreBuyButton("coins_550k");
 		Assert.Equal((100, 0), (GameSave.totalGold, GameSave.lockAds));
 
+		Game.Load("World01");
+		Game.Find<CurrentPlay>().HomeButton();
+		Program.Settle();
+		shop = Game.Find<CarShowAnim>();
+		shop.StoreButton();
 		SoomlaStore.marketPays = true;
 		shop.StoreBuyButton("coins_550k");
 		Assert.Equal((550100, 1), (GameSave.totalGold, GameSave.lockAds));

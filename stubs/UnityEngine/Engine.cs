@@ -265,6 +265,9 @@ namespace UnityEngine
 				return;
 			foreach (Transform child in go.transform)
 				Kill(child.gameObject);
+			foreach (Component c in go.components)
+				if (c.awoken && c is MonoBehaviour)
+					Message(c, "OnDestroy");
 			go.destroyed = true;
 			foreach (Component c in go.components)
 				c.destroyed = true;
