@@ -255,6 +255,7 @@ public static class Scenes
 		levels.currentMapImage = Add<Image>("Track");
 		levels.images = new[] { new Sprite(), new Sprite() };
 		levels.mapAddress = new[] { 0, 1 };
+		Add<AdMobManager>("AdMobManager");
 	}
 
 	public static void MultiplayerLoadingScene()

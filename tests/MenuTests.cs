@@ -276,6 +276,9 @@ public class MenuTests : GameTest
 		AdMobManager.ShowBanner();
 		AdMobManager.ShowAd();
 		Assert.True(AdMobManager.bannerView.shown && AdMobManager.interstitialAd.shown);
+		AdMobManager.HideBanner();
+		Game.Load("LevelSelectionScene");
+		Assert.True(AdMobManager.bannerView.shown);
 
 		Game.Reset();
 		PlayerPrefs.SetInt("lockAds", 1);
