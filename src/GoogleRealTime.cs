@@ -458,7 +458,7 @@ public class GoogleRealTime : MonoBehaviour {
 		List<Participant> players = GooglePlayGames.PlayGamesPlatform.Instance.RealTime.GetConnectedParticipants();
 		List<string> newPlayers = new List<string>();
 
-		foreach(Participant p in players){
+		foreach(Participant p in players.Where(x => participantIds.Contains(x.ParticipantId))){
 			newPlayers.Add("OnPeersConnected: " + p.ParticipantId + ":" + p.DisplayName +"\n");
 			
 			OnlineInputSystem input = new OnlineInputSystem ();
@@ -466,6 +466,7 @@ public class GoogleRealTime : MonoBehaviour {
 			inputSystems.Add(input);
 			GameObject playerCar = (GameObject)Instantiate(onlineCar, Vector3.zero, Quaternion.identity);
 			playerCar.GetComponent<OnlineCarEngine> ().onlineInputSystem = input;
+			multiplayerCars.Add (playerCar);
 		}
 		
 		string[] newPlayersStr = newPlayers.ToArray();
@@ -478,7 +479,7 @@ public class GoogleRealTime : MonoBehaviour {
 
 	public static void PlayersDisconnected(string[] participantIds){
 		foreach(string disconnectedPlayers in participantIds){
-			foreach(GameObject gm in multiplayerCars){
+			foreach(GameObject gm in multiplayerCars.ToArray()){
 				if(gm.GetComponent<OnlineCarEngine>().onlineInputSystem.id == disconnectedPlayers){
 					foreach(OnlineInputSystem i in inputSystems){
 						if(i.id == disconnectedPlayers){
@@ -487,16 +488,19 @@ public class GoogleRealTime : MonoBehaviour {
 						}
 					}
 					GameObject.Destroy(gm);
+					multiplayerCars.Remove(gm);
 				}
 			}
+			inputSystems.RemoveAll(i => i.id == disconnectedPlayers);
 		}
 		UpdateLeaderboard ();
 	}
 
 	public static void PlayerDisconnected(Participant participantId){
-		foreach(GameObject gm in multiplayerCars){
+		foreach(GameObject gm in multiplayerCars.ToArray()){
 			if(gm.GetComponent<OnlineCarEngine>().onlineInputSystem.id == participantId.ParticipantId){
 				Destroy (gm);
+				multiplayerCars.Remove(gm);
 				foreach(OnlineInputSystem i in inputSystems){
 					if(i.id == participantId.ParticipantId){
 						inputSystems.Remove(i);
@@ -505,6 +509,7 @@ public class GoogleRealTime : MonoBehaviour {
 				}
 			}
 		}
+		inputSystems.RemoveAll(i => i.id == participantId.ParticipantId);
 		UpdateLeaderboard ();
 	}
 

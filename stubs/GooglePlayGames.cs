@@ -2,7 +2,7 @@
 // Sign-in succeeds. A room asked for is set up by the stand-in server a second of game time later,
 // not inside the call: it fills the room with stand-in opponents, then calls OnRoomSetupProgress and
 // OnRoomConnected(true). IsRoomConnected answers whether the client is in a room. Messages sent are
-// kept; the server's side delivers invitations and peers' messages and makes peers leave.
+// kept; the server's side delivers invitations and peers' messages and makes peers join and leave.
 using System;
 using System.Collections.Generic;
 using GooglePlayGames.BasicApi;
@@ -188,13 +188,23 @@ namespace GooglePlayGames.BasicApi.Multiplayer
 			return participantId == self.ParticipantId ? self : peers.Find(p => p.ParticipantId == participantId);
 		}
 
-		// The server's side: a peer's message, and a peer leaving the room.
+		// The server's side: a peer's message, a peer joining, and a peer disconnecting or (left) leaving the room.
 		public void DeliverMessage(string senderId, byte[] data) { listener.OnRealTimeMessageReceived(true, senderId, data); }
 
-		public void PeerLeaves(string participantId)
+		public void PeerJoins(string participantId, string displayName)
 		{
-			peers.RemoveAll(p => p.ParticipantId == participantId);
-			listener.OnPeersDisconnected(new[] { participantId });
+			peers.Add(new Participant(participantId, displayName));
+			listener.OnPeersConnected(new[] { participantId });
+		}
+
+		public void PeerLeaves(string participantId, bool left = false)
+		{
+			Participant peer = GetParticipant(participantId);
+			peers.Remove(peer);
+			if (left)
+				listener.OnParticipantLeft(peer);
+			else
+				listener.OnPeersDisconnected(new[] { participantId });
 		}
 	}
 }

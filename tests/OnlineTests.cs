@@ -211,13 +211,19 @@ public class OnlineTests : GameTest
 	}
 
 	[Fact]
-	public void APeerLeavingRemovesItsCarAndLeaveRoomGoesBackAfterAVideo()
+	public void APeerJoiningGetsACarAndLeavingEitherWayRemovesItAndLeaveRoomGoesBackAfterAVideo()
 	{
 		Match();
 		GameObject peer = GoogleRealTime.multiplayerCars.Single();
+		Server.PeerJoins("p2", "Opponent 2");
+		Assert.Equal(new[] { "p1", "p2" }, GoogleRealTime.inputSystems.Select(i => i.id));
+		Assert.Equal(2, GoogleRealTime.multiplayerCars.Count);
+		Server.PeerLeaves("p2", true);
+		Host.Frame(Scenes.frame);
 		Server.PeerLeaves("p1");
 		Host.Frame(Scenes.frame);
 		Assert.True(peer == null);
+		Assert.Empty(GoogleRealTime.multiplayerCars);
 		Assert.Empty(GoogleRealTime.inputSystems);
 
 		RealTimeClient server = Server;
