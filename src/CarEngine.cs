@@ -88,14 +88,19 @@ public class CarEngine : MonoBehaviour {
             drivenGear = maxSpeed;
         }
 
-        currentSpeed = rigidbody.velocity.sqrMagnitude;
+        currentSpeed = rigidbody.velocity.magnitude / 1000 * 60 * 60;
 
-        // sqrMagnitude is squared speed, so a cap of 20 stops new torque near 4.5 m/s. Above it,
-        // the last torque set stays on the wheels.
-        if (rigidbody.velocity.sqrMagnitude < maxSpeed)
+        // currentSpeed is in km/h, as in NewCarEngine. At or above the gear's cap the front wheels
+        // get no torque.
+        if (currentSpeed < maxSpeed)
         {
             wheelColFL.motorTorque = drivenGear;
             wheelColFR.motorTorque = drivenGear;
+        }
+        else
+        {
+            wheelColFL.motorTorque = 0;
+            wheelColFR.motorTorque = 0;
         }
 
         wheelRpm = (int)wheelColFL.rpm;

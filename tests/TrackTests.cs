@@ -375,7 +375,7 @@ public class TrackTests : GameTest
 	}
 
 	[Fact]
-	public void KeyboardCarCapsTorqueByGearAndLetsTheRearSlide()
+	public void KeyboardCarCapsTorqueAndSpeedByGearAndLetsTheRearSlide()
 	{
 		Game.Reset();
 		GameObject car = Scenes.Make("Car");
@@ -398,6 +398,13 @@ public class TrackTests : GameTest
 		engine.currentGear = 3;
 		Host.Frame(Scenes.frame);
 		Assert.Equal((15f, 0f, 1f), (engine.wheelColFL.motorTorque, engine.wheelColRR.brakeTorque, engine.wheelColRR.sidewaysFriction.stiffness));
+		engine.rigidbody.velocity = new Vector3(10, 0, 0);
+		engine.currentGear = 1;
+		Host.Frame(Scenes.frame);
+		Assert.Equal((0f, 0f), (engine.wheelColFL.motorTorque, engine.wheelColFR.motorTorque));
+		engine.currentGear = 3;
+		Host.Frame(Scenes.frame);
+		Assert.Equal(15f, engine.wheelColFL.motorTorque);
 	}
 
 	[Fact]
