@@ -29,6 +29,7 @@ public class DriftScoreSystem : MonoBehaviour {
 		if (friction > 12f) {	//If the slip is greater than a magnitude of 12 start showing the score
 			if (driftStarted == false) {
 				driftStarted = true;
+				StopCoroutine ("EndCurrentDrift");	//A drift within two seconds of the last goes on from its score
 				StartCoroutine ("CalculateDrift", friction);
 			}//Send the current Detected Friction To the IEnumerator
 

@@ -137,7 +137,7 @@ public class TrackTests : GameTest
 	}
 
 	[Fact]
-	public void ASlippingWheelCountsADriftAndAddsItTwoSecondsAfter()
+	public void ASlippingWheelCountsADriftAndAddsItTwoSecondsAfterUnlessAnotherStarts()
 	{
 		NewCarEngine car = Drive(0);
 		DriftScoreSystem drift = car.GetComponent<DriftScoreSystem>();
@@ -152,6 +152,17 @@ public class TrackTests : GameTest
 		Scenes.Run(0.2f);
 		Assert.Equal((score, score, ""), (CurrentPlay.drift, CurrentPlay.coins, CurrentPlay.x_scoreText.text));
 		Assert.Equal(score.ToString(), GameObject.Find("CoinsCount").GetComponent<Text>().text);
+
+		car.wheelColRR.groundHit = new WheelHit { sidewaysSlip = -20 };
+		Scenes.Run(1);
+		car.wheelColRR.groundHit = new WheelHit();
+		Scenes.Run(1);
+		car.wheelColRR.groundHit = new WheelHit { sidewaysSlip = -20 };
+		Scenes.Run(1.5f);
+		Assert.Equal((score, "Drift\n+" + drift.score), (CurrentPlay.drift, CurrentPlay.x_scoreText.text));
+		car.wheelColRR.groundHit = new WheelHit();
+		Scenes.Run(2.1f);
+		Assert.InRange(CurrentPlay.drift - score, 100, 140);
 	}
 
 	[Fact]

@@ -72,6 +72,7 @@ namespace UnityEngine
 		class Routine
 		{
 			public MonoBehaviour owner;
+			public string name;
 			public IEnumerator body;
 			public float until;
 			public AsyncOperation op;
@@ -187,9 +188,14 @@ namespace UnityEngine
 				Debug.LogError("Coroutine '" + name + "' couldn't be started!");
 				return;
 			}
-			Routine r = new Routine { owner = owner, body = Call(owner, m, args) as IEnumerator, frame = Time.frameCount };
+			Routine r = new Routine { owner = owner, name = name, body = Call(owner, m, args) as IEnumerator, frame = Time.frameCount };
 			if (r.body != null && Step(r))
 				routines.Add(r);
+		}
+
+		internal static void StopCoroutine(MonoBehaviour owner, string name)
+		{
+			routines.RemoveAll(r => (object)r.owner == owner && r.name == name);
 		}
 
 		static bool Step(Routine r)

@@ -172,6 +172,8 @@ namespace UnityEngine
 
 		public void StartCoroutine(string methodName, object value) { Engine.StartCoroutine(this, methodName, new[] { value }); }
 
+		public void StopCoroutine(string methodName) { Engine.StopCoroutine(this, methodName); }
+
 		public static void print(object message) { Debug.Log(message); }
 	}
 }
