@@ -162,7 +162,7 @@ public class CurrentPlay : MonoBehaviour {
 	}
 
 	public void HelpRolledOver(){
-		Quaternion currY = new Quaternion (currentCarTransform.rotation.x, currentCarTransform.rotation.y, 0, 1);
+		Quaternion currY = Quaternion.Euler (0, currentCarTransform.rotation.eulerAngles.y, 0);
 		currentCarTransform.rotation = currY;
 		x_helpCanvas.SetActive (false);
 	}

@@ -41,8 +41,8 @@ public class RolledOver : MonoBehaviour {
 	}
 
 	public void HelpRolledOver(){
-		// Clears Z and forces W to 1 without normalizing, so the result is only roughly upright.
-		Quaternion newRotate = new Quaternion (transform.rotation.x, transform.rotation.y, 0, 1);
+		// Keeps only the heading, so the car stands upright facing the way it points.
+		Quaternion newRotate = Quaternion.Euler (0, transform.rotation.eulerAngles.y, 0);
 		transform.rotation = newRotate;
 		helpCanvas.SetActive (false);
 	}

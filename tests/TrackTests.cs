@@ -300,12 +300,14 @@ public class TrackTests : GameTest
 		Assert.True(CurrentPlay.x_helpCanvas.activeSelf);
 		car.transform.rotation = Quaternion.Euler(0, 90, 180);
 		Game.Find<CurrentPlay>().HelpRolledOver();
-		Assert.True(car.transform.up.y > 0 && !CurrentPlay.x_helpCanvas.activeSelf);
+		Assert.Equal((1f, 1f), (Round(car.transform.up.y), Round(car.transform.forward.x)));
+		Assert.False(CurrentPlay.x_helpCanvas.activeSelf);
 
 		Scenes.Run(5.1f);
-		car.transform.rotation = Quaternion.Euler(0, 90, 180);
+		car.transform.rotation = Quaternion.Euler(180, 90, 0);
 		car.GetComponent<RolledOver>().HelpRolledOver();
-		Assert.True(car.transform.up.y > 0 && !CurrentPlay.x_helpCanvas.activeSelf);
+		Assert.Equal((1f, -1f), (Round(car.transform.up.y), Round(car.transform.forward.x)));
+		Assert.False(CurrentPlay.x_helpCanvas.activeSelf);
 	}
 
 	[Fact]
