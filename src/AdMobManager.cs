@@ -15,6 +15,11 @@ public class AdMobManager : MonoBehaviour
      if (GameSave.lockAds == 0)
     {
 
+        // The ads of the scene before are destroyed, so their native views don't stay.
+        if (bannerView != null)
+            bannerView.Destroy();
+        if (interstitialAd != null)
+            interstitialAd.Destroy();
         bannerView = new BannerView("ca-app-pub-0000000000000000/0000000000", AdSize.Banner, AdPosition.Top);
         AdRequest request = new AdRequest.Builder().Build();
         bannerView.LoadAd(request);

@@ -29,6 +29,8 @@ namespace GoogleMobileAds.Api
 		public void Show() { shown = true; }
 
 		public void Hide() { shown = false; }
+
+		public void Destroy() { loaded = shown = false; }
 	}
 
 	public class InterstitialAd
@@ -41,6 +43,8 @@ namespace GoogleMobileAds.Api
 		public void LoadAd(AdRequest request) { loaded = true; }
 
 		public bool IsLoaded() { return loaded; }
+
+		public void Destroy() { loaded = shown = false; }
 
 		// A loaded interstitial is shown once; it must be loaded again to show again.
 		public void Show()

@@ -1,4 +1,5 @@
 using System.Linq;
+using GoogleMobileAds.Api;
 using GooglePlayGames;
 using Soomla.Store;
 using UnityEngine;
@@ -279,6 +280,9 @@ public class MenuTests : GameTest
 		AdMobManager.HideBanner();
 		Game.Load("LevelSelectionScene");
 		Assert.True(AdMobManager.bannerView.shown);
+		BannerView levelBanner = AdMobManager.bannerView;
+		Game.Load("CarSelectionScene");
+		Assert.True(AdMobManager.bannerView.shown && !levelBanner.shown);
 
 		Game.Reset();
 		PlayerPrefs.SetInt("lockAds", 1);
