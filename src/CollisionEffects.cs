@@ -20,6 +20,7 @@ public class CollisionEffects : MonoBehaviour {
 
 					Instantiate (softCrashSound, gameObject.transform.position, Quaternion.identity);
 				}
+				break;	//One crash sound for the whole collision, not one for each contact
 
 			}
 		}

@@ -385,15 +385,14 @@ public class NewCarEngine : MonoBehaviour {
 
             Quaternion rotation = Quaternion.Euler(0, angle, roll);
             wheelColFL.transform.localRotation = Quaternion.Slerp(wheelColFL.transform.localRotation, rotation, 12 * Time.deltaTime);
-            // Both front wheels are interpolated from FL's rotation, so FR copies FL's steering
-            // angle.
-            wheelColFR.transform.localRotation = Quaternion.Slerp(wheelColFL.transform.localRotation, rotation, 12 * Time.deltaTime);
+            // Each front wheel is interpolated from its own rotation, so both keep the same angle.
+            wheelColFR.transform.localRotation = Quaternion.Slerp(wheelColFR.transform.localRotation, rotation, 12 * Time.deltaTime);
         }
         else
         {
             Quaternion rotation = Quaternion.Euler(0, 0, 0);
             wheelColFL.transform.localRotation = Quaternion.Slerp(wheelColFL.transform.localRotation, rotation, 10 * Time.deltaTime);
-            wheelColFR.transform.localRotation = Quaternion.Slerp(wheelColFL.transform.localRotation, rotation, 10 * Time.deltaTime);
+            wheelColFR.transform.localRotation = Quaternion.Slerp(wheelColFR.transform.localRotation, rotation, 10 * Time.deltaTime);
         }
     }
 

@@ -333,14 +333,14 @@ public class OnlineCarEngine : MonoBehaviour {
 			float rotation = onlineInputSystem.steering * 5;
 			Quaternion target = Quaternion.Euler (0, steering, rotation);
 			wheelColFL.transform.localRotation = Quaternion.Slerp(wheelColFL.transform.localRotation, target, 12 * Time.deltaTime);
-			// Both front wheels start from FL's rotation, so they end up matching.
-			wheelColFR.transform.localRotation = Quaternion.Slerp(wheelColFL.transform.localRotation, target, 12 * Time.deltaTime);
+			// Each front wheel starts from its own rotation, so they stay matching.
+			wheelColFR.transform.localRotation = Quaternion.Slerp(wheelColFR.transform.localRotation, target, 12 * Time.deltaTime);
 		}
 		else
 		{
 			Quaternion target = Quaternion.Euler (0, 0, 0);
 			wheelColFL.transform.localRotation = Quaternion.Slerp(wheelColFL.transform.localRotation, target, 10 * Time.deltaTime);
-			wheelColFR.transform.localRotation = Quaternion.Slerp(wheelColFL.transform.localRotation, target, 10 * Time.deltaTime);
+			wheelColFR.transform.localRotation = Quaternion.Slerp(wheelColFR.transform.localRotation, target, 10 * Time.deltaTime);
 		}	
 		
 	}
