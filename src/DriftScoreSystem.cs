@@ -30,6 +30,7 @@ public class DriftScoreSystem : MonoBehaviour {
 			if (driftStarted == false) {
 				driftStarted = true;
 				StopCoroutine ("EndCurrentDrift");	//A drift within two seconds of the last goes on from its score
+				StopCoroutine ("CalculateDrift");	//and is counted by one routine only
 				StartCoroutine ("CalculateDrift", friction);
 			}//Send the current Detected Friction To the IEnumerator
 

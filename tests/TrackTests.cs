@@ -154,15 +154,15 @@ public class TrackTests : GameTest
 		Assert.Equal(score.ToString(), GameObject.Find("CoinsCount").GetComponent<Text>().text);
 
 		car.wheelColRR.groundHit = new WheelHit { sidewaysSlip = -20 };
-		Scenes.Run(1);
+		Scenes.Run(0.9f);
 		car.wheelColRR.groundHit = new WheelHit();
-		Scenes.Run(1);
+		Host.Frame(Scenes.frame);
 		car.wheelColRR.groundHit = new WheelHit { sidewaysSlip = -20 };
-		Scenes.Run(1.5f);
+		Scenes.Run(2.5f);
 		Assert.Equal((score, "Drift\n+" + drift.score), (CurrentPlay.drift, CurrentPlay.x_scoreText.text));
 		car.wheelColRR.groundHit = new WheelHit();
 		Scenes.Run(2.1f);
-		Assert.InRange(CurrentPlay.drift - score, 100, 140);
+		Assert.InRange(CurrentPlay.drift - score, 160, 190);
 	}
 
 	[Fact]
